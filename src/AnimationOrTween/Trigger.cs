@@ -1,0 +1,20 @@
+/*
+ * Lists the input events that can trigger an animation, with True and False variants for the
+ * hover, press and activate states.
+ */
+namespace AnimationOrTween
+{
+    public enum Trigger
+    {
+        OnClick = 0,
+        OnHover = 1,
+        OnPress = 2,
+        OnHoverTrue = 3,
+        OnHoverFalse = 4,
+        OnPressTrue = 5,
+        OnPressFalse = 6,
+        OnActivate = 7,
+        OnActivateTrue = 8,
+        OnActivateFalse = 9
+    }
+}

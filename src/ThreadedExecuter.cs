@@ -1,0 +1,39 @@
+/*
+ * Runs a supplied method on one new thread and hands its result to the callback, which also runs
+ * on that thread; Abort stops the thread and passes null to the callback instead.
+ */
+using System.Threading;
+
+class ThreadedExecuter<T> where T : class
+{
+	public delegate void CallBackDelegate(T returnValue);
+	public delegate T MethodDelegate();
+	
+	private CallBackDelegate callback;
+	private MethodDelegate method;
+	private Thread t;
+	
+	public ThreadedExecuter(MethodDelegate method, CallBackDelegate callback)
+	{
+		this.method = method;
+		this.callback = callback;
+		t = new Thread(new ThreadStart(Process));
+	}
+	
+	public void Start()
+	{
+		t.Start();
+	}
+	
+	public void Abort()
+	{
+		t.Abort();
+		callback(null);
+	}
+	
+	private void Process()
+	{
+		T returnValue = method();
+		callback(returnValue);
+	}
+}
