@@ -181,3 +181,343 @@ public class TipBoxTests
 		Assert.Equal(RigidbodyConstraints.FreezeAll, tutorial.m_MovingCrate.rigidbody.constraints);
 	}
 }
+
+public class LevelScriptTests
+{
+	static bool Near(Vector3 a, Vector3 b) { return (a - b).magnitude < 0.01f; }
+
+	static TeamTutorial1 Team(Action before = null)
+	{
+		Play.Level();
+		if (before != null) before();
+		GameObject follower = Play.Obj("Follower", Vector3.zero);
+		TeamTutorial1 team = follower.AddComponent<TeamTutorial1>();
+		team.m_MarbleTriggerFollower = follower;
+		Play.Frames(1);
+		return team;
+	}
+
+	[Fact]
+	public void TeamTutorial1_IntroPages_ThenSwapKeyGivesControlBack()
+	{
+		TeamTutorial1 team = Team();
+		MainGame game = MainGame.GetInstance();
+		Host.Trigger(team.gameObject, Play.Obj("ShowBeginText", Vector3.zero), "Stay");
+		Play.Frames(1);
+		Assert.Contains("Next", GUI.drawn);
+		Assert.False(game.m_bCanMove || game.m_bCanSwap || game.m_bCanUseSpecial || game.m_bShowLevelTimer);
+		GUI.pressed = "Next";
+		Play.Frames(2);
+		Assert.Contains("Swap Marbles: Q and E", GUI.drawn);
+		Assert.True(game.m_bCanSwap);
+		Assert.False(game.m_bCanMove);
+		Input.buttonsDown.Add("SwapMarbleUp");
+		Play.Frames(2);
+		Assert.Empty(GUI.drawn);
+		Assert.True(game.m_bCanMove && game.m_bCanMoveCamera && game.m_bCanUseSpecial && game.m_bShowLevelTimer);
+	}
+
+	[Fact]
+	public void TeamTutorial1_HintStopsTheMarbleOnce_UntilOkay_AndACheckpointSkipsTheIntro()
+	{
+		TeamTutorial1 team = Team();
+		MainGame game = MainGame.GetInstance();
+		GameObject zone = Play.Obj("ShowCrat3Text", Vector3.zero);
+		game.m_SelectedMarble.rigidbody.velocity = new Vector3(5, 0, 5);
+		Host.Trigger(team.gameObject, zone, "Enter");
+		Play.Frames(1);
+		Assert.Equal(Vector3.zero, game.m_SelectedMarble.rigidbody.velocity);
+		Assert.Equal(2f, game.m_SelectedMarble.rigidbody.drag);
+		Assert.False(game.m_bCanMove || game.m_bCanMoveCamera || game.m_bCanSwap || game.m_bCanUseSpecial);
+		GUI.pressed = "Okay";
+		Play.Frames(2);
+		Assert.True(game.m_bCanMove && game.m_bCanMoveCamera && game.m_bCanSwap && game.m_bCanUseSpecial);
+		Host.Trigger(team.gameObject, zone, "Enter");
+		Play.Frames(1);
+		Assert.True(game.m_bCanMove);
+		Assert.Empty(GUI.drawn);
+
+		team = Team(() => MainGame.m_bStartLevelFromCheckpoint = true);
+		Host.Trigger(team.gameObject, Play.Obj("ShowBeginText", Vector3.zero), "Stay");
+		Play.Frames(1);
+		Assert.Empty(GUI.drawn);
+		Assert.True(MainGame.GetInstance().m_bShowLevelTimer);
+	}
+
+	[Fact]
+	public void TeamTutorial2_KeepsItsFollowerOnTheSelectedMarble()
+	{
+		MainGame game = Play.Level();
+		GameObject follower = Play.Obj("Follower", Vector3.zero);
+		follower.AddComponent<TeamTutorial2>().m_MarbleTriggerFollower = follower;
+		game.m_SelectedMarble = game.m_MetalMarble;
+		Play.Frames(1);
+		Assert.True(Near(game.m_MetalMarble.transform.position, follower.transform.position));
+	}
+
+	[Fact]
+	public void FireSineWave_SevenParticlesNeverDie_AndSwaySideways()
+	{
+		Play.Level();
+		GameObject fire = new GameObject("Fire");
+		fire.AddComponent<ParticleEmitter>();
+		fire.AddComponent<FireSineWave>();
+		Play.Frames(400);
+		Particle[] particles = fire.GetComponent<ParticleEmitter>().particles;
+		Assert.Equal(7, particles.Length);
+		foreach (Particle p in particles)
+		{
+			Assert.True(Math.Abs(p.velocity.x) <= 1.8f && p.velocity.y == 0 && p.velocity.z == 0);
+			Assert.Equal(p.startEnergy, p.energy, 1);
+		}
+		Assert.Contains(particles, p => p.velocity.x != 0);
+	}
+
+	[Theory]
+	[InlineData(FlipperBehavior.FlipDirection.FORWARD, -1, 1)]
+	[InlineData(FlipperBehavior.FlipDirection.BACKWARD, 1, -1)]
+	[InlineData(FlipperBehavior.FlipDirection.ALTERNATING_A, 1, 1)]
+	[InlineData(FlipperBehavior.FlipDirection.ALTERNATING_B, -1, -1)]
+	public void FlipperBehavior_TurnsHalfATurnEachWay_AndStopsExactly(FlipperBehavior.FlipDirection direction, float downSign, float upSign)
+	{
+		Play.Level();
+		FlipperBehavior flipper = new GameObject("Blade").AddComponent<FlipperBehavior>();
+		flipper.p_FlipDirection = direction;
+		Play.Frames(1);
+		flipper.Flip();
+		Play.Frames(25);
+		// A quarter turn about x points the blade's forward down or up.
+		Assert.Equal(downSign, (flipper.transform.rotation * Vector3.forward).y, 1);
+		Play.Frames(40);
+		Assert.Equal(FlipperBehavior.FlipStatus.NOT_FLIPPING, flipper.p_FlipStatus);
+		Assert.True(Near(new Vector3(0, 0, -1), flipper.transform.rotation * Vector3.forward));
+		flipper.FlipToTop();
+		Play.Frames(25);
+		Assert.Equal(upSign, (flipper.transform.rotation * Vector3.forward).y, 1);
+		Play.Frames(40);
+		Assert.Equal(FlipperBehavior.FlipStatus.NOT_FLIPPING, flipper.p_FlipStatus);
+		Assert.True(Near(Vector3.forward, flipper.transform.rotation * Vector3.forward));
+		flipper.FlipToBottom();
+		Play.Frames(60);
+		Assert.True(Near(new Vector3(0, 0, -1), flipper.transform.rotation * Vector3.forward));
+	}
+
+	[Fact]
+	public void Glow_WidensAndPulsesWhileLit_ThenRestoresTheMaterialsOutline()
+	{
+		MainGame game = Play.Level();
+		Material material = game.m_PaperMarble.renderer.material;
+		Glow glow = game.m_PaperMarble.AddComponent<Glow>();
+		Play.Frames(1);
+		glow.hilite = true;
+		Play.Frames(10);
+		Assert.Equal(0.005f, material.GetFloat("_Outline"), 5);
+		Color first = material.GetColor("_OutlineColor");
+		Play.Frames(10);
+		Assert.NotEqual(first, material.GetColor("_OutlineColor"));
+		glow.hilite = false;
+		Play.Frames(1);
+		Assert.Equal(0.002f, material.GetFloat("_Outline"), 5);
+		Assert.Equal(Color.black, material.GetColor("_OutlineColor"));
+	}
+
+	[Fact]
+	public void ProjectShadowOnObj_FollowsItsMarbleOnTheGround_FlatOnSlopes()
+	{
+		MainGame game = Play.Level();
+		GameObject ground = Play.Obj("Ground", new Vector3(0, -10, 0));
+		ground.transform.localScale = new Vector3(100, 1, 100);
+		GameObject shadow = new GameObject("Shadow");
+		shadow.AddComponent<Projector>();
+		shadow.AddComponent<ProjectShadowOnObj>().m_ObjectToFollow = game.m_MetalMarble;
+		game.m_bMetalOnGround = true;
+		Play.Frames(1);
+		Assert.True(Near(new Vector3(3, -9.5f + 1.71175f, 0), shadow.transform.position));
+		Assert.True(Near(Vector3.up * -1, shadow.transform.forward));
+
+		ground.transform.rotation = Quaternion.Euler(0, 0, 30);
+		Play.Frames(1);
+		Assert.True(Near(-(Quaternion.Euler(0, 0, 30) * Vector3.up), shadow.transform.forward));
+
+		UnityEngine.Object.Destroy(ground);
+		game.m_MetalMarble.rigidbody.velocity = new Vector3(0, -15, 0);
+		Play.Frames(1);
+		Assert.Equal(10000f, shadow.transform.position.y);
+	}
+
+	[Fact]
+	public void ProjectShadowOnObj_GrowsWithThePaperMarble()
+	{
+		MainGame game = Play.Level();
+		Play.Obj("Ground", new Vector3(0, -1, 0)).transform.localScale = new Vector3(100, 1, 100);
+		GameObject shadow = new GameObject("Shadow");
+		Projector projector = shadow.AddComponent<Projector>();
+		shadow.AddComponent<ProjectShadowOnObj>().m_ObjectToFollow = game.m_PaperMarble;
+		Play.Frames(1);
+		game.m_PaperMarble.transform.localScale = Vector3.one * 1.5f;
+		Play.Frames(1);
+		Assert.Equal(6.75f, projector.orthographicSize, 3);
+	}
+
+	[Fact]
+	public void RespawnFallenObject_ReturnsBelowTheLowPoint_ClearedAndFadingIn()
+	{
+		MainGame game = Play.Level();
+		game.m_fCurrentLevelLowPoint = -20f;
+		GameObject crate = Play.Obj("Crate", new Vector3(0, 0, 0));
+		crate.tag = "Crate";
+		crate.AddComponent<Renderer>().material = new Material(Shader.Find("Toon/Lighted"));
+		Rigidbody body = crate.AddComponent<Rigidbody>();
+		body.constraints = RigidbodyConstraints.FreezeAll;
+		RespawnFallenObject respawn = crate.AddComponent<RespawnFallenObject>();
+		respawn.m_vRespawnLocation = new Vector3(1, 2, 3);
+		Play.Frames(1);
+		Assert.Equal(RigidbodyConstraints.None, body.constraints);
+
+		crate.transform.position = new Vector3(0, -25, 0);
+		crate.transform.rotation = Quaternion.Euler(10, 20, 30);
+		body.velocity = new Vector3(0, -10, 0);
+		Play.Frames(1);
+		Assert.True(Near(new Vector3(1, 2, 3), crate.transform.position));
+		Assert.Equal(Vector3.zero, body.velocity);
+		Assert.True(Near(Vector3.forward, crate.transform.forward));
+		Assert.Equal(RigidbodyConstraints.FreezeAll, body.constraints);
+		Assert.Equal(0.02f, crate.renderer.material.color.a, 3);
+		Assert.Equal("Toon/LightedTransparent", crate.renderer.material.shader.name);
+		Play.Frames(60);
+		Assert.Equal(1f, crate.renderer.material.color.a);
+		Assert.Equal("Toon/Lighted", crate.renderer.material.shader.name);
+	}
+
+	[Fact]
+	public void RotateObjects_RockBetweenTheirLimits_RestingAtEachEnd_AndStopWhilePaused()
+	{
+		MainGame game = Play.Level();
+		RotateObjectOnY fan = new GameObject("Fan").AddComponent<RotateObjectOnY>();
+		fan.fLowPoint = 30;
+		fan.fHighPoint = 330;
+		fan.fPauseTime = 0.5f;
+		fan.fMoveSpeed = 100;
+		Play.Frames(16);
+		// A little past 30, it rests half a second, then snaps back to 30 and turns the other way.
+		float rest = fan.transform.eulerAngles.y;
+		Assert.True(rest > 30 && rest < 33);
+		Play.Frames(20);
+		Assert.Equal(rest, fan.transform.eulerAngles.y);
+		Play.Frames(10);
+		Assert.True(fan.transform.eulerAngles.y < 30);
+		game.m_bIsPaused = true;
+		float y = fan.transform.eulerAngles.y;
+		Play.Frames(10);
+		Assert.Equal(y, fan.transform.eulerAngles.y);
+
+		rotater spin = new GameObject("Spinner").AddComponent<rotater>();
+		spin.xSpeed = 90;
+		Play.Frames(10);
+		Assert.Equal(0f, spin.transform.eulerAngles.y);
+		game.m_bIsPaused = false;
+		Play.Frames(10);
+		Assert.Equal(18f, spin.transform.eulerAngles.y, 1);
+	}
+
+	[Fact]
+	public void RotateObjectOnXAndZ_TurnOnTheirOwnAxes()
+	{
+		Play.Level();
+		RotateObjectOnX x = new GameObject("X").AddComponent<RotateObjectOnX>();
+		RotateObjectOnZ z = new GameObject("Z").AddComponent<RotateObjectOnZ>();
+		foreach (MonoBehaviour m in new MonoBehaviour[] { x, z })
+			m.GetType().GetField("fMoveSpeed").SetValue(m, 50f);
+		x.fLowPoint = z.fLowPoint = 20;
+		x.fHighPoint = z.fHighPoint = 340;
+		Play.Frames(10);
+		Assert.Equal(10f, x.transform.eulerAngles.x, 1);
+		Assert.Equal(10f, z.transform.eulerAngles.z, 1);
+		// Past 20 they turn back.
+		Play.Frames(15);
+		Assert.InRange(x.transform.eulerAngles.x, 14f, 19f);
+		Assert.InRange(z.transform.eulerAngles.z, 14f, 19f);
+	}
+
+	[Fact]
+	public void StayOnPlatform_CarriesWhatTouchesIt_UntilContactEnds()
+	{
+		MainGame game = Play.Level();
+		GameObject platform = Play.Obj("Platform", Vector3.zero);
+		platform.AddComponent<StayOnPlatform>();
+		GameObject crate = Play.Obj("Crate2", new Vector3(0, 1, 0));
+		GameObject rock = Play.Obj("Rock", new Vector3(0, 1, 0));
+		Play.Frames(1);
+		Host.Trigger(game.m_RubberMarble, platform, "Enter");
+		Host.Collide(crate, platform, "Stay");
+		Host.Trigger(rock, platform, "Enter");
+		platform.transform.position = new Vector3(0, 5, 0);
+		Assert.True(Near(new Vector3(0, 6, 0), game.m_RubberMarble.transform.position));
+		Assert.True(Near(new Vector3(0, 6, 0), crate.transform.position));
+		Assert.True(Near(new Vector3(0, 1, 0), rock.transform.position));
+		Host.Trigger(game.m_RubberMarble, platform, "Exit");
+		Host.Collide(crate, platform, "Exit");
+		Assert.Null(game.m_RubberMarble.transform.parent);
+		Assert.Null(crate.transform.parent);
+	}
+
+	[Fact]
+	public void TrapDoor_ShakesThenOpensAndFreesBothHalves()
+	{
+		MainGame game = Play.Level();
+		GameObject door = new GameObject("TrapDoor");
+		door.transform.position = new Vector3(10, 0, 0);
+		foreach (string side in new[] { "LeftSide", "RightSide" })
+		{
+			GameObject half = new GameObject(side);
+			half.transform.parent = door.transform;
+			half.AddComponent<Rigidbody>().isKinematic = true;
+			half.AddComponent<ConfigurableJoint>();
+			half.AddComponent<ConfigurableJoint>();
+		}
+		TrapDoor trap = door.AddComponent<TrapDoor>();
+		Play.Frames(5);
+		Assert.Equal(10f, door.transform.position.x);
+		trap.m_bDoCollapse = true;
+		Play.Frames(20);
+		Assert.InRange(door.transform.position.x, 9.75f, 10.25f);
+		Assert.False(game.m_2DSoundEffects["trapDoorOpen"].isPlaying);
+		Play.Frames(25);
+		Assert.True(game.m_2DSoundEffects["trapDoorOpen"].isPlaying);
+		Assert.Equal(10f, door.transform.position.x);
+		foreach (Transform half in door.transform)
+		{
+			Assert.False(half.rigidbody.isKinematic);
+			foreach (ConfigurableJoint hinge in half.GetComponents<ConfigurableJoint>())
+				Assert.Equal(ConfigurableJointMotion.Limited, hinge.angularZMotion);
+		}
+	}
+
+	[Fact]
+	public void WeightingPool_KeepsTheLiftsFiveAboveTheWaterCrate()
+	{
+		Play.Level();
+		GameObject lifts = new GameObject("CrateLiftGroup");
+		GameObject crate = Play.Obj("Crate_W", new Vector3(4, 2, 6));
+		new GameObject("Pool").AddComponent<WeightingPool>();
+		Play.Frames(1);
+		crate.transform.position = new Vector3(1, -3, 2);
+		Play.Frames(1);
+		Assert.True(Near(new Vector3(1, 2, 2), lifts.transform.position));
+	}
+
+	[Fact]
+	public void ThreadedExecuter_RunsOnANewThread_AndHandsTheResultOn()
+	{
+		int caller = Environment.CurrentManagedThreadId;
+		int worker = caller;
+		string received = null;
+		ManualResetEventSlim done = new ManualResetEventSlim();
+		ThreadedExecuter<string> executer = new ThreadedExecuter<string>(() => { worker = Environment.CurrentManagedThreadId; return "result"; },
+			r => { received = r; done.Set(); });
+		executer.Start();
+		Assert.True(done.Wait(5000));
+		Assert.Equal("result", received);
+		Assert.NotEqual(caller, worker);
+	}
+}
