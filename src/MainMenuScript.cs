@@ -1518,6 +1518,7 @@ public class MainMenuScript : MonoBehaviour {
                 }
 
                 LoadNewsTable();
+                isLoggedIn = true;
                 break;
             case -1:
                 m_LastUserCreateError.GetComponent<UILabel>().alpha = 1.5F;

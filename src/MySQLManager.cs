@@ -67,6 +67,7 @@ public class MySQLManager {
 	public UILabel m_HighScoreLevelLabel;
 	
 	private bool m_bScoreTableFilled = false;
+	private int m_iScoreRequest = 0;
 	
 	private MySQLManager()
 	{
@@ -208,14 +209,26 @@ public class MySQLManager {
 			+ " ORDER BY " + sSortColumn + " " + sSortType + ", id"
 			+ (iLimit > 0 ? " LIMIT @limit" : string.Empty);
 		int iLevel = HS_currLevel;
+		int iRequest;
+		lock(this)
+		{
+			iRequest = ++m_iScoreRequest;
+		}
 		
 		nScoreLoadProgress = eScoreLoadProgress.LOADING;
 		m_bScoreTableFilled = false;
 		
+		//Only the latest request fills the table
 		ThreadedExecuter<List<ScoreData>> executer = new ThreadedExecuter<List<ScoreData>>(() => Scores(sql, iLevel, sUsername, iLimit), result =>
 		{
-			m_CurrentScoreData = result;
-			nScoreLoadProgress = eScoreLoadProgress.DONE;
+			lock(this)
+			{
+				if(iRequest == m_iScoreRequest)
+				{
+					m_CurrentScoreData = result;
+					nScoreLoadProgress = eScoreLoadProgress.DONE;
+				}
+			}
 		});
 		executer.Start();
 	}
