@@ -64,7 +64,11 @@ quit";
 		{
 			case "help": Console.WriteLine(Help); break;
 			case "quit": return false;
-			case "frames": Scenes.Run(int.Parse(arg)); break;
+			case "frames":
+				// Paced as the engine would, so work on other threads has its time.
+				for (int i = int.Parse(arg); i > 0 && Scenes.Run(1); i--)
+					System.Threading.Thread.Sleep(20);
+				break;
 			case "click": Console.WriteLine(Scenes.Click(Find(arg)) ? "clicked" : "not clickable"); break;
 			case "hover": Find(arg).SendMessage("OnHover", true); break;
 			case "send": GameObject.Find("Main Camera").SendMessage(arg); Scenes.Follow(); break;
@@ -117,6 +121,9 @@ quit";
 		return s;
 	}
 
+	// The state past its active flag.
+	static string Rest(string state) { return state.IndexOf(' ') < 0 ? string.Empty : state.Substring(state.IndexOf(' ')); }
+
 	static Dictionary<GameObject, string> Snapshot(GameObject[] objects)
 	{
 		Dictionary<GameObject, string> states = new Dictionary<GameObject, string>();
@@ -127,9 +134,19 @@ quit";
 
 	static void PrintChanges(Dictionary<GameObject, string> before, Dictionary<GameObject, string> after)
 	{
+		List<GameObject> changed = new List<GameObject>();
 		foreach (KeyValuePair<GameObject, string> pair in after)
 			if (!before.ContainsKey(pair.Key) || before[pair.Key] != pair.Value)
-				Console.WriteLine(Path(pair.Key) + ": " + pair.Value);
+				changed.Add(pair.Key);
+		// A child that only followed its parent in or out of view is left to the parent's line.
+		foreach (GameObject go in changed)
+		{
+			Transform parent = go.transform.parent;
+			bool followed = parent != null && changed.Contains(parent.gameObject) && before.ContainsKey(go)
+				&& Rest(before[go]) == Rest(after[go]) && go.active == parent.gameObject.active;
+			if (!followed)
+				Console.WriteLine(Path(go) + ": " + after[go]);
+		}
 		if (Application.openedURL != null)
 		{
 			Console.WriteLine("opened " + Application.openedURL);

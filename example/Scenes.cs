@@ -138,6 +138,7 @@ public static class Scenes
 
 	static void BuildMenu()
 	{
+		// The menu marbles' Glow reads the pause flag from MainGame, so the menu holds one too.
 		new GameObject("MainGame").AddComponent<MainGame>();
 
 		GameObject cam = Obj("Main Camera", null);

@@ -3,7 +3,7 @@
 # database, its user and its tables from src/schema.sql. Safe to run again.
 set -eu
 cd "$(dirname "$0")/.."
-if ! command -v mariadbd >/dev/null 2>&1; then
+if ! command -v mysqld_safe >/dev/null 2>&1; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mariadb-server >/dev/null
 fi

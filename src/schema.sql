@@ -23,3 +23,9 @@ CREATE TABLE IF NOT EXISTS news (
 
 INSERT INTO news (id, title, text, date) VALUES (1, 'Welcome', 'Leaderboards are open.', '2026-12-01 12:00:00')
 	ON DUPLICATE KEY UPDATE id = id;
+
+INSERT INTO scores (id, username, level, time, total_rolled, avg_speed) VALUES
+	(1, 'sample_a', 1, 10.75, 96.5, 8.98),
+	(2, 'sample_b', 1, 12.40, 88.0, 7.10),
+	(3, 'sample_c', 1, 15.20, 120.3, 7.91)
+	ON DUPLICATE KEY UPDATE id = id;

@@ -129,7 +129,7 @@ namespace UnityEngine
 		public Transform transform { get { return collider.transform; } }
 	}
 
-	public enum ConfigurableJointMotion { Locked, Limited, Free }
+	public enum ConfigurableJointMotion { Locked, Limited }
 
 	public class ConfigurableJoint : Component
 	{
