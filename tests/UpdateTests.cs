@@ -61,7 +61,7 @@ public class UpdateTests : IDisposable
 
 	void Start(string version)
 	{
-		m_sVersion = "Version: " + version + "\nWindows: http://updates.example/LM/Setup.exe\nMac: http://updates.example/LM/Setup.dmg\n"
+		m_sVersion = "Version: " + version + "\nWindows: http://updates.example/files/Setup.exe\nMac: http://updates.example/files/Setup.dmg\n"
 			+ "WindowsSize: 120\nMacSize: 110\nWindowsType: .exe\nMacType: .dmg\n";
 		Play.Menu();
 	}
