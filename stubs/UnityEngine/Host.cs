@@ -22,14 +22,14 @@ namespace UnityEngine
 		static List<Routine> s_Routines = new List<Routine>();
 
 		// The length of one frame in seconds of game time, before timeScale.
-		public static float frameTime = 0.02f;
+		const float FrameTime = 0.02f;
 
 		// Awake and Start once per behaviour before its first Update, then FixedUpdate, Update and
 		// OnGUI on enabled behaviours of active objects, then the coroutines. An exception in a script
 		// is printed and the frame goes on.
 		public static void Frame()
 		{
-			Time.deltaTime = frameTime * Time.timeScale;
+			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (Behaviour b in Live())
 				if (s_Awoken.Add(b)) Call(b, "Awake");

@@ -52,11 +52,9 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 
 		Vector3 HalfExtents { get { return Vector3.Scale(size, transform.lossyScale) * 0.5f; } }
-		Vector3 WorldCenter { get { return transform.position + transform.rotation * Vector3.Scale(center, transform.lossyScale); } }
 
 		// The world box that holds the turned box.
 		public override Bounds bounds
@@ -68,8 +66,8 @@ namespace UnityEngine
 				Vector3 ax = q * new Vector3(h.x, 0, 0), ay = q * new Vector3(0, h.y, 0), az = q * new Vector3(0, 0, h.z);
 				Vector3 e = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
 				Bounds b = new Bounds();
-				b.min = WorldCenter - e;
-				b.max = WorldCenter + e;
+				b.min = transform.position - e;
+				b.max = transform.position + e;
 				return b;
 			}
 		}
@@ -78,7 +76,7 @@ namespace UnityEngine
 		internal bool Hit(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
 		{
 			Quaternion inv = Quaternion.Inverse(transform.rotation);
-			Vector3 o = inv * (origin - WorldCenter), d = inv * dir, h = HalfExtents;
+			Vector3 o = inv * (origin - transform.position), d = inv * dir, h = HalfExtents;
 			float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, hs = { h.x, h.y, h.z };
 			float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
 			int axis = -1;
