@@ -71,7 +71,7 @@ quit";
 				break;
 			case "click": Console.WriteLine(Scenes.Click(Find(arg)) ? "clicked" : "not clickable"); break;
 			case "hover": Find(arg).SendMessage("OnHover", true); break;
-			case "send": GameObject.Find("Main Camera").SendMessage(arg); Scenes.Follow(); break;
+			case "send": GameObject.Find("Main Camera").SendMessage(arg); break;
 			case "slider": Find(arg).GetComponent<UISlider>().sliderValue = float.Parse(rest); break;
 			case "type": Find(arg).GetComponentInChildren<UILabel>().text = rest; break;
 			case "key": Input.keysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;

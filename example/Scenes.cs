@@ -42,13 +42,14 @@ public static class Scenes
 			Load(Application.requestedLevel);
 	}
 
-	// Runs frames of 1/50 s, loading each scene a script asks for; false once the game has quit.
+	// Runs frames of 1/50 s, each first loading the scene a script asked for, if any; false once
+	// the game has quit.
 	public static bool Run(int frames)
 	{
 		for (int i = 0; i < frames && !Application.quitRequested; i++)
 		{
-			Host.Frame();
 			Follow();
+			Host.Frame();
 		}
 		return !Application.quitRequested;
 	}
