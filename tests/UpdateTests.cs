@@ -54,8 +54,9 @@ public class UpdateTests : IDisposable
 				}
 			}
 		}
-		catch (SocketException)
+		catch (Exception)
 		{
+			// The listener stopped: the test is over.
 		}
 	}
 
