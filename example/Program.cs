@@ -97,12 +97,9 @@ quit";
 		return true;
 	}
 
-	// The object of that name, active or not.
 	static GameObject Find(string name)
 	{
-		foreach (GameObject go in Host.Objects())
-			if (go.name == name) return go;
-		throw new ArgumentException("no object named " + name);
+		return Scenes.Any(name) ?? throw new ArgumentException("no object named " + name);
 	}
 
 	static string Path(GameObject go)

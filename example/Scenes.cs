@@ -54,6 +54,12 @@ public static class Scenes
 		return !Application.quitRequested;
 	}
 
+	// The object of that name, active or not; null where there is none.
+	public static GameObject Any(string name)
+	{
+		return System.Array.Find(Host.Objects(), go => go.name == name);
+	}
+
 	// The widget kit's click: an active object whose collider, if it has one, is enabled.
 	public static bool Click(GameObject go)
 	{

@@ -30,7 +30,7 @@ public class DatabaseTests
 		return Play.Menu();
 	}
 
-	static void Type(string input, string text) { Play.Any(input).GetComponentInChildren<UILabel>().text = text; }
+	static void Type(string input, string text) { Scenes.Any(input).GetComponentInChildren<UILabel>().text = text; }
 
 	static string Create(string name, string password, string confirmation)
 	{
@@ -58,18 +58,18 @@ public class DatabaseTests
 	{
 		Menu();
 		Create("ana", "secret", "secret");
-		Assert.True(Play.Any("ActiveUser").active);
-		Assert.False(Play.Any("CreateUser").active);
+		Assert.True(Scenes.Any("ActiveUser").active);
+		Assert.False(Scenes.Any("CreateUser").active);
 		Assert.Equal("ana", MySQLManager.Instance.m_CurrentUser);
 		Play.Send("OptionsButtonClicked");
 		Play.Send("LeaveOptionsMenu");
-		Assert.True(Play.Any("ActiveUser").active);
-		Assert.False(Play.Any("BeforeUser").active);
+		Assert.True(Scenes.Any("ActiveUser").active);
+		Assert.False(Scenes.Any("BeforeUser").active);
 		Play.Send("Active_LogoutClicked");
 		Assert.Equal(string.Empty, MySQLManager.Instance.m_CurrentUser);
-		Assert.True(Play.Any("LoginUser").active);
+		Assert.True(Scenes.Any("LoginUser").active);
 		Assert.Equal(string.Empty, Login("ana", "secret"));
-		Assert.True(Play.Any("ActiveUser").active);
+		Assert.True(Scenes.Any("ActiveUser").active);
 		Assert.Equal("ana", MySQLManager.Instance.m_CurrentUser);
 	}
 
@@ -109,13 +109,13 @@ public class DatabaseTests
 		Play.Send("Login_AcceptClicked");
 		Play.Frames(10);
 		Assert.Equal(2, MySQLManager.Instance.nLastLoginAttempt);
-		Assert.Equal(1f, Play.Any("_loading").GetComponent<UISlicedSprite>().alpha);
+		Assert.Equal(1f, Scenes.Any("_loading").GetComponent<UISlicedSprite>().alpha);
 		Play.Until(() => MySQLManager.Instance.nLastLoginAttempt == 1);
 		silent.Stop();
 		Assert.Equal("Login Error Exception", Play.Label("LastLoginError").text);
-		Assert.False(Play.Any("ActiveUser").active);
+		Assert.False(Scenes.Any("ActiveUser").active);
 		Play.Frames(20);
-		Assert.True(Play.Any("_loading").GetComponent<UISlicedSprite>().alpha <= 0f);
+		Assert.True(Scenes.Any("_loading").GetComponent<UISlicedSprite>().alpha <= 0f);
 	}
 
 	[Fact]
@@ -128,12 +128,12 @@ public class DatabaseTests
 		Create("ana", "secret", "secret");
 		Play.Frames(1);
 		DateTime date = new DateTime(2026, 11, 12, 10, 0, 0).ToLocalTime();
-		Assert.Equal("New  " + date.Month + "-" + date.Day + "-" + date.Year, Play.Any("_News0").transform.FindChild("NewsTitleLabel").GetComponent<UILabel>().text);
-		Assert.Equal("second", Play.Any("_News0").transform.FindChild("NewsTextLabel").GetComponent<UILabel>().text);
-		Assert.Equal("first", Play.Any("_News1").transform.FindChild("NewsTextLabel").GetComponent<UILabel>().text);
+		Assert.Equal("New  " + date.Month + "-" + date.Day + "-" + date.Year, Scenes.Any("_News0").transform.FindChild("NewsTitleLabel").GetComponent<UILabel>().text);
+		Assert.Equal("second", Scenes.Any("_News0").transform.FindChild("NewsTextLabel").GetComponent<UILabel>().text);
+		Assert.Equal("first", Scenes.Any("_News1").transform.FindChild("NewsTextLabel").GetComponent<UILabel>().text);
 	}
 
-	static UILabel Cell(int row, string column) { return Play.Any("_Score" + row).transform.FindChild(column).GetComponent<UILabel>(); }
+	static UILabel Cell(int row, string column) { return Scenes.Any("_Score" + row).transform.FindChild(column).GetComponent<UILabel>(); }
 
 	static void Shown()
 	{
@@ -149,8 +149,8 @@ public class DatabaseTests
 			+ " ('cid', 1, 15, 120, 6), ('dan', 2, 9, 50, 4)");
 		Create("ana", "secret", "secret");
 		Play.Send("Active_LeaderboardsClicked");
-		Assert.True(Play.Any("_HighScoreScreen").active);
-		Assert.False(Play.Any("ActiveUser").active);
+		Assert.True(Scenes.Any("_HighScoreScreen").active);
+		Assert.False(Scenes.Any("ActiveUser").active);
 		Assert.Equal("Hello World", Play.Label("LevelLabel").text);
 		Shown();
 		Assert.Equal("1", Cell(0, "RankLabel").text);
@@ -175,9 +175,9 @@ public class DatabaseTests
 		Play.Send("HS_DistanceSortOnClick");
 		Shown();
 		Assert.Equal("cid", Cell(0, "NameLabel").text);
-		Assert.Null(Play.Any("_Score3"));
+		Assert.Null(Scenes.Any("_Score3"));
 
-		Assert.True(Scenes.Click(Play.Any("FindMyScoreCheckBox")));
+		Assert.True(Scenes.Click(Scenes.Any("FindMyScoreCheckBox")));
 		Assert.Equal(1, PlayerPrefs.GetInt("FindMyScore"));
 		Play.Send("HS_LevelPreviousClick");
 		Assert.Equal("Balancing Act", Play.Label("LevelLabel").text);
@@ -190,11 +190,11 @@ public class DatabaseTests
 		Play.Send("HS_LevelForwardClick");
 		Shown();
 		Assert.Equal("dan", Cell(0, "NameLabel").text);
-		Assert.Null(Play.Any("_Score1"));
+		Assert.Null(Scenes.Any("_Score1"));
 
 		Play.Send("HS_ExitClick");
-		Assert.False(Play.Any("_HighScoreScreen").active);
-		Assert.True(Play.Any("ActiveUser").active);
+		Assert.False(Scenes.Any("_HighScoreScreen").active);
+		Assert.True(Scenes.Any("ActiveUser").active);
 		Assert.Equal(MySQLManager.eScoreLoadProgress.IDLE, MySQLManager.Instance.nScoreLoadProgress);
 	}
 

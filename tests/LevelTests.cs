@@ -20,7 +20,7 @@ public class LevelTests
 		Assert.False(game.m_bPressingDown || game.m_bPressingRight);
 		Play.Frames(1);
 		Assert.False(game.m_bPressingUp || game.m_bPressingLeft);
-		Assert.Same(Play.Any("trapDoorOpen").GetComponent<AudioSource>(), game.m_2DSoundEffects["trapDoorOpen"]);
+		Assert.Same(Scenes.Any("trapDoorOpen").GetComponent<AudioSource>(), game.m_2DSoundEffects["trapDoorOpen"]);
 	}
 
 	static Vector3 Capped(Action<MainGame> setup, string axis, float value, string marble = "Rubber Marble")
@@ -117,13 +117,13 @@ public class TipBoxTests
 	{
 		GameObject tipper = TipScene(script);
 		GameObject zoneObject = Play.Obj("Zone_" + zone, Vector3.zero);
-		Assert.False(Play.Any(box).active);
+		Assert.False(Scenes.Any(box).active);
 		Host.Trigger(tipper, zoneObject, phase);
-		Assert.True(Play.Any(box).active);
+		Assert.True(Scenes.Any(box).active);
 		Assert.False(MainGame.GetInstance().m_bShowLevelTimer);
 		Host.Trigger(tipper, zoneObject, "Exit");
 		Play.Frames(1);
-		Assert.False(Play.Any(box).active);
+		Assert.False(Scenes.Any(box).active);
 		Assert.True(MainGame.GetInstance().m_bShowLevelTimer);
 	}
 
@@ -138,11 +138,11 @@ public class TipBoxTests
 				MainMenuScript.m_bHardcoreModeActive = hardcore;
 			});
 			Host.Trigger(tipper, Play.Obj("ShowCh3ckpointText", Vector3.zero), "Enter");
-			Assert.False(Play.Any("CheckpointBox").active);
+			Assert.False(Scenes.Any("CheckpointBox").active);
 		}
 		GameObject follower = TipScene(typeof(TwoMarbleTutorial1), () => MainMenuScript.m_bTipBoxesEnabled = false);
 		Host.Trigger(follower, Play.Obj("ShowBeginText", Vector3.zero), "Stay");
-		Assert.False(Play.Any("BeginBox").active);
+		Assert.False(Scenes.Any("BeginBox").active);
 		Assert.True(MainGame.GetInstance().m_bShowLevelTimer);
 	}
 

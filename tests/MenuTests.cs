@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests
 {
-	static GameObject Button(int level) { return Play.Any(string.Format("LevelButton{0:00}", level)); }
+	static GameObject Button(int level) { return Scenes.Any(string.Format("LevelButton{0:00}", level)); }
 
 	static Transform Part(int level, string part) { return Button(level).transform.FindChild(part); }
 
@@ -28,16 +28,16 @@ public class MenuTests
 		Play.Restart();
 		Scenes.Load(Scenes.Menu);
 		Play.Frames(150);
-		Assert.True(Play.Any("_Splash").active);
-		Assert.False(Play.Any("UIMainMenu").active);
+		Assert.True(Scenes.Any("_Splash").active);
+		Assert.False(Scenes.Any("UIMainMenu").active);
 		Assert.Equal(1, PlayerPrefs.GetInt("EnableTips"));
 		Assert.Equal(1280, PlayerPrefs.GetInt("ScreenWidth"));
 		Assert.Equal(720, Screen.height);
 		Assert.Equal(2, QualitySettings.antiAliasing);
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("Brightness"));
 		Play.Frames(90);
-		Assert.False(Play.Any("_Splash").active);
-		Assert.True(Play.Any("UIMainMenu").active && Play.Any("BeforeUser").active);
+		Assert.False(Scenes.Any("_Splash").active);
+		Assert.True(Scenes.Any("UIMainMenu").active && Scenes.Any("BeforeUser").active);
 		Assert.True(Play.Camera().GetComponents<AudioSource>()[0].isPlaying);
 		for (int level = 1; level <= 30; level++)
 			Assert.NotNull(Button(level));
@@ -96,37 +96,37 @@ public class MenuTests
 	{
 		Play.Menu();
 		Play.Send("ShowModeSelection");
-		Assert.True(Play.Any("NormalModeButton").active && Play.Any("HCModeButton").active);
+		Assert.True(Scenes.Any("NormalModeButton").active && Scenes.Any("HCModeButton").active);
 		Play.Send("NormalModeClicked");
-		Assert.True(Play.Any("UILevelSelect").active);
-		Assert.False(Play.Any("UIMainMenu").active);
+		Assert.True(Scenes.Any("UILevelSelect").active);
+		Assert.False(Scenes.Any("UIMainMenu").active);
 		Assert.Equal("Chapter 1: Rolling Solo", Play.Label("ChapterTitle").text);
 		Assert.True(Button(10).active);
 		Assert.False(Button(11).active);
 
-		Assert.True(Scenes.Click(Play.Any("ChapterForwardButton")));
+		Assert.True(Scenes.Click(Scenes.Any("ChapterForwardButton")));
 		Assert.Equal("Chapter 2: Dynamic Duos", Play.Label("ChapterTitle").text);
-		Assert.Equal(new Color(1f, 156f / 255f, 158f / 255f, 211f / 255f), Play.Any("TitleGlowColor").GetComponent<UITiledSprite>().color);
-		Assert.True(Button(11).active && Button(20).active && Play.Any("ChapterBackButton").active);
+		Assert.Equal(new Color(1f, 156f / 255f, 158f / 255f, 211f / 255f), Scenes.Any("TitleGlowColor").GetComponent<UITiledSprite>().color);
+		Assert.True(Button(11).active && Button(20).active && Scenes.Any("ChapterBackButton").active);
 		Assert.False(Button(10).active || Button(21).active);
-		Assert.True(Play.Any("_CubeBoxDusk").active);
+		Assert.True(Scenes.Any("_CubeBoxDusk").active);
 		Input.buttonsDown.Add("XboxRightBumper");
 		Play.Frames(1);
 		Assert.Equal("Chapter 3: Together at Last", Play.Label("ChapterTitle").text);
 		Assert.True(Button(30).active);
-		Assert.False(Button(20).active || Play.Any("ChapterForwardButton").active);
+		Assert.False(Button(20).active || Scenes.Any("ChapterForwardButton").active);
 		Input.buttonsDown.Add("XboxLeftBumper");
 		Play.Frames(1);
 		Assert.Equal("Chapter 2: Dynamic Duos", Play.Label("ChapterTitle").text);
 
 		Assert.True(Scenes.Click(Part(12, "LoadLevelButton").gameObject));
 		Assert.Equal("12", Application.requestedLevel);
-		Assert.Equal(0.63f, Play.Any("LevelLoadFade").GetComponent<UISlicedSprite>().alpha, 3);
+		Assert.Equal(0.63f, Scenes.Any("LevelLoadFade").GetComponent<UISlicedSprite>().alpha, 3);
 		Application.requestedLevel = null;
 
 		Play.Send("LeaveLevelSelect");
-		Assert.True(Play.Any("UIMainMenu").active);
-		Assert.False(Play.Any("UILevelSelect").active);
+		Assert.True(Scenes.Any("UIMainMenu").active);
+		Assert.False(Scenes.Any("UILevelSelect").active);
 	}
 
 	[Fact]
@@ -184,43 +184,43 @@ public class MenuTests
 		PlayerPrefs.SetInt("HideCursor", 1);
 		Play.Menu(false);
 		Play.Send("OptionsButtonClicked");
-		Assert.True(Play.Any("AudioElements").active);
-		Assert.False(Play.Any("VideoElements").active);
+		Assert.True(Scenes.Any("AudioElements").active);
+		Assert.False(Scenes.Any("VideoElements").active);
 		Assert.Equal("1280x720", Play.Label("ResolutionLabel").text);
 		Assert.Equal("2x MSAA", Play.Label("AAQualityLabel").text);
-		Assert.True(Play.Any("LockCursorCheckBox").GetComponent<UICheckbox>().isChecked);
+		Assert.True(Scenes.Any("LockCursorCheckBox").GetComponent<UICheckbox>().isChecked);
 		foreach (string[] pair in new[] { new[] { "MusicVolumeSlider", "MusicVolume" }, new[] { "SoundVolumeSlider", "EffectsVolume" },
 			new[] { "MenuMusicVolumeSlider", "MenuMusicVolume" }, new[] { "MenuSoundVolumeSlider", "MenuEffectsVolume" } })
 		{
-			Play.Any(pair[0]).GetComponent<UISlider>().sliderValue = 0.25f;
+			Scenes.Any(pair[0]).GetComponent<UISlider>().sliderValue = 0.25f;
 			Assert.Equal(0.25f, PlayerPrefs.GetFloat(pair[1]));
 		}
 
-		Assert.True(Scenes.Click(Play.Any("ControlsTabButton")));
-		Assert.True(Play.Any("ControlsElements").active);
-		Assert.Equal("Selected_Tab", Play.Any("ControlsTabButton").GetComponentInChildren<UISlicedSprite>().spriteName);
+		Assert.True(Scenes.Click(Scenes.Any("ControlsTabButton")));
+		Assert.True(Scenes.Any("ControlsElements").active);
+		Assert.Equal("Selected_Tab", Scenes.Any("ControlsTabButton").GetComponentInChildren<UISlicedSprite>().spriteName);
 		foreach (string[] pair in new[] { new[] { "LockCursorCheckBox", "HideCursor" }, new[] { "HoldMouseCheckBox", "HoldMouseCam" },
 			new[] { "InvertVertCheckBox", "InvertCamVert" }, new[] { "InvertHorCheckBox", "InvertCamHor" } })
 		{
 			int before = PlayerPrefs.GetInt(pair[1]);
-			Assert.True(Scenes.Click(Play.Any(pair[0])));
+			Assert.True(Scenes.Click(Scenes.Any(pair[0])));
 			Assert.Equal(1 - before, PlayerPrefs.GetInt(pair[1]));
 		}
 		foreach (string[] pair in new[] { new[] { "HorSensSlider", "CameraSensX" }, new[] { "VertSensSlider", "CameraSensY" } })
 		{
-			Play.Any(pair[0]).GetComponent<UISlider>().sliderValue = 0.25f;
+			Scenes.Any(pair[0]).GetComponent<UISlider>().sliderValue = 0.25f;
 			Assert.Equal(0.25f, PlayerPrefs.GetFloat(pair[1]));
 		}
 
-		Assert.True(Scenes.Click(Play.Any("VideoTabButton")));
-		Play.Any("BrightnessSlider").GetComponent<UISlider>().sliderValue = 0.75f;
+		Assert.True(Scenes.Click(Scenes.Any("VideoTabButton")));
+		Scenes.Any("BrightnessSlider").GetComponent<UISlider>().sliderValue = 0.75f;
 		Assert.Equal(0.75f, PlayerPrefs.GetFloat("Brightness"));
 		Assert.Equal(0.75f * 100f / 255f, RenderSettings.ambientLight.g, 4);
-		Scenes.Click(Play.Any("ResolutionForwardButton"));
+		Scenes.Click(Scenes.Any("ResolutionForwardButton"));
 		Assert.Equal("1920x1080", Play.Label("ResolutionLabel").text);
-		Scenes.Click(Play.Any("AAQualityForwardButton"));
-		Scenes.Click(Play.Any("FullscreenCheckBox"));
-		Scenes.Click(Play.Any("VsyncCheckBox"));
+		Scenes.Click(Scenes.Any("AAQualityForwardButton"));
+		Scenes.Click(Scenes.Any("FullscreenCheckBox"));
+		Scenes.Click(Scenes.Any("VsyncCheckBox"));
 		Play.Send("ApplyVideoChanges");
 		Assert.Equal(1920, Screen.width);
 		Assert.True(Screen.fullScreen);
@@ -231,43 +231,43 @@ public class MenuTests
 		Assert.Equal(0, PlayerPrefs.GetInt("Vsync"));
 
 		Play.Send("Credits_EnterClicked");
-		Assert.True(Play.Any("UICreditsMenu").active);
-		Assert.False(Play.Any("OptionsPanel").active);
+		Assert.True(Scenes.Any("UICreditsMenu").active);
+		Assert.False(Scenes.Any("OptionsPanel").active);
 		Play.Send("Credits_ExitClicked");
-		Assert.False(Play.Any("UICreditsMenu").active);
-		Assert.True(Play.Any("OptionsPanel").active);
+		Assert.False(Scenes.Any("UICreditsMenu").active);
+		Assert.True(Scenes.Any("OptionsPanel").active);
 	}
 
 	[Fact]
 	public void Options_ResolutionAndAACycle_LeavingDropsAnUnappliedResolution_AndSlidersSaveOnlyOnTheOptionsScreen()
 	{
 		Play.Menu();
-		Play.Any("MusicVolumeSlider").GetComponent<UISlider>().sliderValue = 0.3f;
+		Scenes.Any("MusicVolumeSlider").GetComponent<UISlider>().sliderValue = 0.3f;
 		Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
 		Play.Send("OptionsButtonClicked");
-		Scenes.Click(Play.Any("VideoTabButton"));
+		Scenes.Click(Scenes.Any("VideoTabButton"));
 		string[] forward = { "1920x1080", "1024x768", "1280x720" };
 		foreach (string text in forward)
 		{
-			Scenes.Click(Play.Any("ResolutionForwardButton"));
+			Scenes.Click(Scenes.Any("ResolutionForwardButton"));
 			Assert.Equal(text, Play.Label("ResolutionLabel").text);
 		}
-		Scenes.Click(Play.Any("ResolutionBackButton"));
+		Scenes.Click(Scenes.Any("ResolutionBackButton"));
 		Assert.Equal("1024x768", Play.Label("ResolutionLabel").text);
 		foreach (string text in new[] { "4x MSAA", "8x MSAA", "2x MSAA" })
 		{
-			Scenes.Click(Play.Any("AAQualityForwardButton"));
+			Scenes.Click(Scenes.Any("AAQualityForwardButton"));
 			Assert.Equal(text, Play.Label("AAQualityLabel").text);
 		}
-		Scenes.Click(Play.Any("AAQualityBackButton"));
+		Scenes.Click(Scenes.Any("AAQualityBackButton"));
 		Assert.Equal("8x MSAA", Play.Label("AAQualityLabel").text);
 
 		Play.Send("LeaveOptionsMenu");
 		Assert.Equal(1280, Screen.width);
 		Play.Send("OptionsButtonClicked");
-		Scenes.Click(Play.Any("VideoTabButton"));
+		Scenes.Click(Scenes.Any("VideoTabButton"));
 		Assert.Equal("1280x720", Play.Label("ResolutionLabel").text);
-		Scenes.Click(Play.Any("ResolutionForwardButton"));
+		Scenes.Click(Scenes.Any("ResolutionForwardButton"));
 		Assert.Equal("1920x1080", Play.Label("ResolutionLabel").text);
 	}
 
@@ -277,8 +277,8 @@ public class MenuTests
 		Play.Menu();
 		Play.Send("NormalModeClicked");
 		Play.Frames(1);
-		Assert.True(Play.Any("EnableTipsCheckBox").GetComponent<UICheckbox>().isChecked);
-		Assert.True(Scenes.Click(Play.Any("EnableTipsCheckBox")));
+		Assert.True(Scenes.Any("EnableTipsCheckBox").GetComponent<UICheckbox>().isChecked);
+		Assert.True(Scenes.Click(Scenes.Any("EnableTipsCheckBox")));
 		Assert.Equal(0, PlayerPrefs.GetInt("EnableTips"));
 		Assert.False(MainMenuScript.m_bTipBoxesEnabled);
 	}
@@ -310,7 +310,7 @@ public class SkinTests
 			PlayerPrefs.SetFloat("Level" + level + "Time", 60f);
 		Play.Send("MarbleSkinsClicked");
 		Assert.Equal(1, PlayerPrefs.GetInt("MetalSkin2"));
-		Assert.True(Play.Any("UISkinsMenu").active);
+		Assert.True(Scenes.Any("UISkinsMenu").active);
 		Play.Frames(60);
 		Assert.Equal(-5f, Play.Camera().transform.position.z, 1);
 
@@ -336,7 +336,7 @@ public class SkinTests
 		Play.Send("LeaveMarbleSkinsMenu");
 		Assert.Same(menu.m_MetalMaterials[2], menu.m_MetalMarble.renderer.material);
 		Assert.False(menu.m_PaperMarble.GetComponent<Glow>().hilite);
-		Assert.True(Play.Any("UIMainMenu").active);
+		Assert.True(Scenes.Any("UIMainMenu").active);
 	}
 
 	[Fact]

@@ -71,13 +71,8 @@ static class Play
 		Assert.True(done(), "timed out");
 	}
 
-	// The object of that name, active or not.
-	public static GameObject Any(string name)
-	{
-		return Array.Find(Host.Objects(), go => go.name == name);
-	}
 
-	public static UILabel Label(string name) { return Any(name).GetComponent<UILabel>(); }
+	public static UILabel Label(string name) { return Scenes.Any(name).GetComponent<UILabel>(); }
 
 	// A level scene: MainGame with its marbles and follow camera.
 	public static MainGame Level()

@@ -71,15 +71,15 @@ public class UpdateTests : IDisposable
 	public void Update_NewerVersionShowsTheUpdater_DownloadSavesTheFile()
 	{
 		Start("1.5");
-		Play.Until(() => Play.Any("UIGameUpdater").active);
-		Assert.False(Play.Any("UIMainMenu").active);
+		Play.Until(() => Scenes.Any("UIGameUpdater").active);
+		Assert.False(Scenes.Any("UIMainMenu").active);
 		Assert.Equal("For Windows: ~120 mb .exe download", Play.Label("FileSizeLabel").text);
 		Play.Send("ViewPatchNotes");
 		Assert.EndsWith("PatchNotes.txt", Application.openedURL);
 
 		Play.Send("DownloadUpdateClicked");
-		Assert.True(Play.Any("DlProgressLabel2").active);
-		Assert.False(Play.Any("DownloadButton").active);
+		Assert.True(Scenes.Any("DlProgressLabel2").active);
+		Assert.False(Scenes.Any("DownloadButton").active);
 		Play.Until(() => Directory.GetFiles(m_Home, "*Update.exe", SearchOption.AllDirectories).Length == 1);
 		Play.Frames(1);
 		Assert.Equal("100.00%", Play.Label("DlProgressLabel2").text);
@@ -92,22 +92,22 @@ public class UpdateTests : IDisposable
 	public void Update_DontUpdateReturnsToTheMenu_AndTheUpdaterComesBackBeforeSigningIn()
 	{
 		Start("2.0");
-		Play.Until(() => Play.Any("UIGameUpdater").active);
+		Play.Until(() => Scenes.Any("UIGameUpdater").active);
 		Play.Send("DontUpdateClicked");
-		Assert.True(Play.Any("UIMainMenu").active && Play.Any("BeforeUser").active);
-		Assert.False(Play.Any("UIGameUpdater").active);
+		Assert.True(Scenes.Any("UIMainMenu").active && Scenes.Any("BeforeUser").active);
+		Assert.False(Scenes.Any("UIGameUpdater").active);
 		Play.Send("Before_LoginClicked");
-		Assert.True(Play.Any("UIGameUpdater").active);
+		Assert.True(Scenes.Any("UIGameUpdater").active);
 	}
 
 	[Fact]
 	public void Update_SameVersionLeavesTheMenu()
 	{
 		Start("1.11");
-		Play.Until(() => MainMenuScript.g_fVersionNumber == 1.11f && Play.Any("UIGameUpdater") != null);
+		Play.Until(() => MainMenuScript.g_fVersionNumber == 1.11f && Scenes.Any("UIGameUpdater") != null);
 		Play.Frames(20);
-		Assert.False(Play.Any("UIGameUpdater").active);
+		Assert.False(Scenes.Any("UIGameUpdater").active);
 		Play.Send("Before_LoginClicked");
-		Assert.True(Play.Any("LoginUser").active);
+		Assert.True(Scenes.Any("LoginUser").active);
 	}
 }
