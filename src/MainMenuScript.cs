@@ -4015,6 +4015,7 @@ public class MainMenuScript : MonoBehaviour {
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = new Vector3(37.0F, -25.0F, 0.0F);
                 go.name = "_News" + i;
+                go.SetActiveRecursively(true);
 
                 uiTitle = go.transform.FindChild("NewsTitleLabel").GetComponent<UILabel>();
                 uiTitle.text = string.Format("{0}  {1}-{2}-{3}", MySQLManager.Instance.m_CurrentNewsData[i].title, (MySQLManager.Instance.m_CurrentNewsData[i].date.ToLocalTime().Month), (MySQLManager.Instance.m_CurrentNewsData[i].date.ToLocalTime().Day), (MySQLManager.Instance.m_CurrentNewsData[i].date.ToLocalTime().Year));

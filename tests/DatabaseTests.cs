@@ -127,6 +127,7 @@ public class DatabaseTests
 		Play.Until(() => MySQLManager.Instance.nNewsLoadProgress == MySQLManager.eScoreLoadProgress.DONE);
 		Create("ana", "secret", "secret");
 		Play.Frames(1);
+		Assert.True(Scenes.Any("_News0").active);
 		DateTime date = new DateTime(2026, 11, 12, 10, 0, 0).ToLocalTime();
 		Assert.Equal("New  " + date.Month + "-" + date.Day + "-" + date.Year, Scenes.Any("_News0").transform.FindChild("NewsTitleLabel").GetComponent<UILabel>().text);
 		Assert.Equal("second", Scenes.Any("_News0").transform.FindChild("NewsTextLabel").GetComponent<UILabel>().text);
