@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using UnityEngine;
@@ -15,10 +16,12 @@ static class Play
 		typeof(Screen), typeof(QualitySettings), typeof(RenderSettings), typeof(Application), typeof(Time), typeof(GUI) };
 	static readonly Dictionary<FieldInfo, object> s_FirstValues = new Dictionary<FieldInfo, object>();
 
-	// Taken as the test assembly loads, before any test has run the game.
+	// Taken as the test assembly loads, before any test has run the game. Saved settings go to a
+	// folder of this run's own (application data follows XDG_CONFIG_HOME), not to the player's.
 	[ModuleInitializer]
 	internal static void KeepFirstValues()
 	{
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory().FullName);
 		foreach (Type t in s_Statics)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.IsLiteral) s_FirstValues[f] = Copy(f.GetValue(null));

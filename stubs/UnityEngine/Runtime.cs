@@ -3,6 +3,8 @@
 // example) sets time and input for each frame.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Net.Http;
 
 namespace UnityEngine
@@ -41,10 +43,12 @@ namespace UnityEngine
 		}
 	}
 
-	// Kept for the life of the process.
+	// Save writes them to one file in the player's application data folder; a new process reads it
+	// on first use.
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> s_Values = new Dictionary<string, object>();
+		static readonly string s_File = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "PlayerPrefs.txt");
+		static Dictionary<string, object> s_Values = Load();
 
 		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
 		public static void SetInt(string key, int value) { s_Values[key] = value; }
@@ -52,7 +56,25 @@ namespace UnityEngine
 		public static int GetInt(string key) { return s_Values.ContainsKey(key) && s_Values[key] is int ? (int)s_Values[key] : 0; }
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return s_Values.ContainsKey(key) && s_Values[key] is float ? (float)s_Values[key] : defaultValue; }
-		public static void Save() { }
+		public static void Save()
+		{
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, object> pair in s_Values)
+				lines.Add(pair.Key + "\t" + (pair.Value is int ? "int" : "float") + "\t" + Convert.ToString(pair.Value, CultureInfo.InvariantCulture));
+			File.WriteAllLines(s_File, lines);
+		}
+
+		static Dictionary<string, object> Load()
+		{
+			Dictionary<string, object> values = new Dictionary<string, object>();
+			if (File.Exists(s_File))
+				foreach (string line in File.ReadAllLines(s_File))
+				{
+					string[] parts = line.Split('\t');
+					values[parts[0]] = parts[1] == "int" ? (object)int.Parse(parts[2], CultureInfo.InvariantCulture) : float.Parse(parts[2], CultureInfo.InvariantCulture);
+				}
+			return values;
+		}
 		public static void DeleteAll() { s_Values.Clear(); }
 	}
 
