@@ -68,6 +68,7 @@ public class MySQLManager {
 	
 	private bool m_bScoreTableFilled = false;
 	private int m_iScoreRequest = 0;
+	private object m_ScoreLock = new object();
 	
 	private MySQLManager()
 	{
@@ -78,16 +79,6 @@ public class MySQLManager {
 	private static string Hash(string password)
 	{
 		return System.Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(password)));
-	}
-	
-	private MySqlCommand Command(MySqlConnection connection, string sql, params object[] nameValuePairs)
-	{
-		MySqlCommand command = new MySqlCommand(sql, connection);
-		for(int i = 0; i < nameValuePairs.Length; i += 2)
-		{
-			command.Parameters.AddWithValue((string)nameValuePairs[i], nameValuePairs[i + 1]);
-		}
-		return command;
 	}
 	
 	public void RunLoginUser(string sUsername, string sPassword)
@@ -108,7 +99,9 @@ public class MySQLManager {
 			using(MySqlConnection connection = new MySqlConnection(m_sConnectionString))
 			{
 				connection.Open();
-				object stored = Command(connection, "SELECT password_hash FROM accounts WHERE username = @name", "@name", sUsername).ExecuteScalar();
+				MySqlCommand command = new MySqlCommand("SELECT password_hash FROM accounts WHERE username = @name", connection);
+				command.Parameters.AddWithValue("@name", sUsername);
+				object stored = command.ExecuteScalar();
 				
 				if(stored == null)
 					return -3;
@@ -139,11 +132,16 @@ public class MySQLManager {
 			{
 				connection.Open();
 				
-				if(Command(connection, "SELECT username FROM accounts WHERE username = @name", "@name", sUsername).ExecuteScalar() != null)
+				MySqlCommand command = new MySqlCommand("SELECT username FROM accounts WHERE username = @name", connection);
+				command.Parameters.AddWithValue("@name", sUsername);
+				if(command.ExecuteScalar() != null)
 					return -2;
 				
-				Command(connection, "INSERT INTO accounts (username, password_hash, email) VALUES (@name, @hash, @email)",
-					"@name", sUsername, "@hash", Hash(sPassword), "@email", sEmail).ExecuteNonQuery();
+				command = new MySqlCommand("INSERT INTO accounts (username, password_hash, email) VALUES (@name, @hash, @email)", connection);
+				command.Parameters.AddWithValue("@name", sUsername);
+				command.Parameters.AddWithValue("@hash", Hash(sPassword));
+				command.Parameters.AddWithValue("@email", sEmail);
+				command.ExecuteNonQuery();
 				
 				m_CurrentUser = sUsername;
 				return 0;
@@ -176,7 +174,7 @@ public class MySQLManager {
 			using(MySqlConnection connection = new MySqlConnection(m_sConnectionString))
 			{
 				connection.Open();
-				using(MySqlDataReader reader = Command(connection, "SELECT title, text, date FROM news ORDER BY date DESC").ExecuteReader())
+				using(MySqlDataReader reader = new MySqlCommand("SELECT title, text, date FROM news ORDER BY date DESC", connection).ExecuteReader())
 				{
 					while(reader.Read())
 					{
@@ -194,8 +192,7 @@ public class MySQLManager {
 	
 	/// <summary>
 	/// Loads the scores of HS_currLevel sorted by time, total_rolled or avg_speed (time when empty),
-	/// ASC or DESC. A user name narrows it to that player and a limit above 0 caps the rows; empty and 0
-	/// give every row.
+	/// ASC or DESC. The user name and limit are taken and not used.
 	/// </summary>
 	public void RunUpdateScoreTable(string sSortColumn, string sSortType, string sUsername, int iLimit)
 	{
@@ -204,13 +201,10 @@ public class MySQLManager {
 		if(sSortType != "DESC")
 			sSortType = "ASC";
 		
-		string sql = "SELECT username, time, total_rolled, avg_speed FROM scores WHERE level = @level"
-			+ (sUsername != string.Empty ? " AND username = @name" : string.Empty)
-			+ " ORDER BY " + sSortColumn + " " + sSortType + ", id"
-			+ (iLimit > 0 ? " LIMIT @limit" : string.Empty);
+		string sql = "SELECT username, time, total_rolled, avg_speed FROM scores WHERE level = @level ORDER BY " + sSortColumn + " " + sSortType + ", id";
 		int iLevel = HS_currLevel;
 		int iRequest;
-		lock(this)
+		lock(m_ScoreLock)
 		{
 			iRequest = ++m_iScoreRequest;
 		}
@@ -219,9 +213,9 @@ public class MySQLManager {
 		m_bScoreTableFilled = false;
 		
 		//Only the latest request fills the table
-		ThreadedExecuter<List<ScoreData>> executer = new ThreadedExecuter<List<ScoreData>>(() => Scores(sql, iLevel, sUsername, iLimit), result =>
+		ThreadedExecuter<List<ScoreData>> executer = new ThreadedExecuter<List<ScoreData>>(() => Scores(sql, iLevel), result =>
 		{
-			lock(this)
+			lock(m_ScoreLock)
 			{
 				if(iRequest == m_iScoreRequest)
 				{
@@ -233,7 +227,7 @@ public class MySQLManager {
 		executer.Start();
 	}
 	
-	private List<ScoreData> Scores(string sql, int iLevel, string sUsername, int iLimit)
+	private List<ScoreData> Scores(string sql, int iLevel)
 	{
 		List<ScoreData> scores = new List<ScoreData>();
 		try
@@ -241,7 +235,9 @@ public class MySQLManager {
 			using(MySqlConnection connection = new MySqlConnection(m_sConnectionString))
 			{
 				connection.Open();
-				using(MySqlDataReader reader = Command(connection, sql, "@level", iLevel, "@name", sUsername, "@limit", iLimit).ExecuteReader())
+				MySqlCommand command = new MySqlCommand(sql, connection);
+				command.Parameters.AddWithValue("@level", iLevel);
+				using(MySqlDataReader reader = command.ExecuteReader())
 				{
 					while(reader.Read())
 					{

@@ -256,14 +256,19 @@ public class LevelScriptTests
 	}
 
 	[Fact]
-	public void FireSineWave_SevenParticlesNeverDie_AndSwaySideways()
+	public void FireSineWave_SevenParticlesNeverDie_AndSwaySideways_NeighboursMirrored()
 	{
 		Play.Level();
 		GameObject fire = new GameObject("Fire");
 		fire.AddComponent<ParticleEmitter>();
 		fire.AddComponent<FireSineWave>();
-		Play.Frames(400);
+		Play.Frames(5);
+		// Every wave is still in its first half turn: neighbours sway in opposite directions.
 		Particle[] particles = fire.GetComponent<ParticleEmitter>().particles;
+		for (int i = 0; i < particles.Length; i++)
+			Assert.Equal(i % 2 == 0 ? -1 : 1, Math.Sign(particles[i].velocity.x));
+		Play.Frames(400);
+		particles = fire.GetComponent<ParticleEmitter>().particles;
 		Assert.Equal(7, particles.Length);
 		foreach (Particle p in particles)
 		{

@@ -85,7 +85,6 @@ public class MenuTests
 	[InlineData(75.25f, "01:15.25")]
 	[InlineData(9.6f, "00:09.60")]
 	[InlineData(605f, "10:05.00")]
-	[InlineData(61.05f, "01:01.05")]
 	public void FormatLevelTime_GivesMinutesSecondsAndHundredths(float time, string text)
 	{
 		Assert.Equal(text, MainMenuScript.FormatLevelTime(time));

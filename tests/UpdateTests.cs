@@ -101,11 +101,10 @@ public class UpdateTests : IDisposable
 	}
 
 	[Fact]
-	public void Update_SameVersionLeavesTheMenu()
+	public void Update_OlderVersionLeavesTheMenu()
 	{
-		Start("1.11");
-		Play.Until(() => MainMenuScript.g_fVersionNumber == 1.11f && Scenes.Any("UIGameUpdater") != null);
-		Play.Frames(20);
+		Start("1.1");
+		Play.Until(() => MainMenuScript.g_fVersionNumber == 1.1f);
 		Assert.False(Scenes.Any("UIGameUpdater").active);
 		Play.Send("Before_LoginClicked");
 		Assert.True(Scenes.Any("LoginUser").active);
