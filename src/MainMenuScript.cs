@@ -974,11 +974,6 @@ public class MainMenuScript : MonoBehaviour {
 			}
 		}
 		
-		for(int i = 1; i < Application.levelCount; ++i)
-		{
-			PlayerPrefs.SetInt("Level" + i.ToString() + "Unlocked", 1);
-		}
-		
 		if(g_bIsDemoVersion)
 		{
 			for(int i = 1; i < Application.levelCount; ++i)

@@ -11,8 +11,8 @@ public class rotater : MonoBehaviour {
 
     void Update () {
 		if (MainGame.GetInstance().m_bIsPaused) return;
-        transform.RotateAround(this.transform.position, new Vector3(1.0f, 0.0f, 0.0f), ySpeed * Time.deltaTime);
-        transform.RotateAround(this.transform.position, Vector3.up, xSpeed * Time.deltaTime);
+        transform.RotateAround(this.transform.position, new Vector3(1.0f, 0.0f, 0.0f), xSpeed * Time.deltaTime);
+        transform.RotateAround(this.transform.position, Vector3.up, ySpeed * Time.deltaTime);
         transform.RotateAround(this.transform.position, Vector3.forward, zSpeed * Time.deltaTime);
     }
 }

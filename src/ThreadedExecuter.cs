@@ -1,6 +1,7 @@
 /*
  * Runs a supplied method on one new thread and hands its result to the callback, which also runs
- * on that thread; Abort stops the thread and passes null to the callback instead.
+ * on that thread; Abort stops the thread and passes null to the callback instead, unless the
+ * callback has already had its result.
  */
 using System.Threading;
 
@@ -12,6 +13,7 @@ class ThreadedExecuter<T> where T : class
 	private CallBackDelegate callback;
 	private MethodDelegate method;
 	private Thread t;
+	private int calledBack;
 	
 	public ThreadedExecuter(MethodDelegate method, CallBackDelegate callback)
 	{
@@ -28,12 +30,12 @@ class ThreadedExecuter<T> where T : class
 	public void Abort()
 	{
 		t.Abort();
-		callback(null);
+		if(Interlocked.Exchange(ref calledBack, 1) == 0) callback(null);
 	}
 	
 	private void Process()
 	{
 		T returnValue = method();
-		callback(returnValue);
+		if(Interlocked.Exchange(ref calledBack, 1) == 0) callback(returnValue);
 	}
 }

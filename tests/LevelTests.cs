@@ -419,10 +419,10 @@ public class LevelScriptTests
 		rotater spin = new GameObject("Spinner").AddComponent<rotater>();
 		spin.xSpeed = 90;
 		Play.Frames(10);
-		Assert.Equal(0f, spin.transform.eulerAngles.y);
+		Assert.Equal(0f, spin.transform.eulerAngles.x);
 		game.m_bIsPaused = false;
 		Play.Frames(10);
-		Assert.Equal(18f, spin.transform.eulerAngles.y, 1);
+		Assert.Equal(18f, spin.transform.eulerAngles.x, 1);
 	}
 
 	[Fact]

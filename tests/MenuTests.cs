@@ -43,7 +43,9 @@ public class MenuTests
 			Assert.NotNull(Button(level));
 		Assert.Equal("Hello World", Part(1, "LabelLevelName").GetComponent<UILabel>().text);
 		Assert.Equal("Par Time: 00:11.50", Part(1, "LabelLevelParTime").GetComponent<UILabel>().text);
-		Assert.Equal("Best: None", Part(30, "LabelLevelTime").GetComponent<UILabel>().text);
+		Assert.Equal("Best: None", Part(1, "LabelLevelTime").GetComponent<UILabel>().text);
+		Assert.Equal(string.Empty, Part(30, "LabelLevelTime").GetComponent<UILabel>().text);
+		Assert.Equal(string.Empty, Part(30, "LabelLevelParTime").GetComponent<UILabel>().text);
 		Assert.Equal("Order of Operations", Part(30, "LabelLevelName").GetComponent<UILabel>().text);
 	}
 
@@ -63,6 +65,7 @@ public class MenuTests
 		PlayerPrefs.SetInt("MetalSkinIndex", 1);
 		PlayerPrefs.SetFloat("Level1Time", 11f);
 		PlayerPrefs.SetFloat("Level2Time", 75.25f);
+		PlayerPrefs.SetInt("Level2Unlocked", 1);
 		MainMenuScript menu = Play.Menu(false);
 		Assert.False(MainMenuScript.m_bTipBoxesEnabled);
 		Assert.Equal(100f / 255f, RenderSettings.ambientLight.r, 4);
@@ -94,6 +97,7 @@ public class MenuTests
 	public void LevelSelect_PlayOpensChapterOne_ChaptersStep_ClickAsksForTheLevel_BackReturns()
 	{
 		Play.Menu();
+		PlayerPrefs.SetInt("Level12Unlocked", 1);
 		Play.Send("ShowModeSelection");
 		Assert.True(Scenes.Any("NormalModeButton").active && Scenes.Any("HCModeButton").active);
 		Play.Send("NormalModeClicked");
@@ -133,6 +137,7 @@ public class MenuTests
 	{
 		Play.Menu();
 		PlayerPrefs.SetInt("Level3UnlockedHC", 1);
+		PlayerPrefs.SetInt("Level2Unlocked", 1);
 		Play.Send("HCModeClicked");
 		Assert.True(Part(2, "LockTexture").GetComponent<UITexture>().enabled);
 		Assert.Equal(0.5f, Part(2, "LoadLevelButton").FindChild("Texture").GetComponent<UITexture>().alpha);
