@@ -358,12 +358,12 @@ public class MainMenuScript : MonoBehaviour {
         m_SkyDome                       = GameObject.Find("SkyDome");
 		m_GreenTiles					= GameObject.Find ("_GameTilesGreen");
 
-		m_CubeBoxSpace					= GameObject.Find ("_CubeBoxRotating") as GameObject;
+		m_CubeBoxSpace					= GameObject.Find ("_CubeBoxRotating");
 
-		m_BlueTiles 					= GameObject.Find ("_GameTilesBlue") as GameObject;
+		m_BlueTiles 					= GameObject.Find ("_GameTilesBlue");
 		
 		m_CubeBoxDusk					= GameObject.Find ("_CubeBoxDusk");
-		m_BrownTiles 					= GameObject.Find ("_GameTilesBrown") as GameObject;
+		m_BrownTiles 					= GameObject.Find ("_GameTilesBrown");
 		
 		m_CubeBoxSpace.SetActiveRecursively(false);
 		m_BlueTiles.SetActiveRecursively(false);
@@ -1017,7 +1017,7 @@ public class MainMenuScript : MonoBehaviour {
 		
 		// LEVEL SELECT STUFF ---------
 		m_LevelButton = GameObject.Find ("LevelButton01");
-		m_LevelSelectGrid = GameObject.Find("LevelSelectGrid") as GameObject;
+		m_LevelSelectGrid = GameObject.Find("LevelSelectGrid");
 		
 		UIEventListener.Get(m_LevelButton.transform.FindChild ("LoadLevelButton").gameObject).onClick += LoadLevelButtonClicked;
 		UIEventListener.Get(m_LevelButton.transform.FindChild ("LoadLevelButton").gameObject).onHover += LoadLevelButtonHover;
@@ -1132,43 +1132,43 @@ public class MainMenuScript : MonoBehaviour {
         backgroundTexture.transform.localScale = new Vector3(230f, 38f, 1.0F);
         backgroundTexture.transform.localPosition = new Vector3(-3.8f, backgroundTexture.transform.localPosition.y, backgroundTexture.transform.localPosition.z);
 		
-		m_ChapterBackButton = GameObject.Find ("ChapterBackButton") as GameObject;
-		m_ChapterBackButtonXbox = GameObject.Find ("XboxLBSelect") as GameObject;
+		m_ChapterBackButton = GameObject.Find ("ChapterBackButton");
+		m_ChapterBackButtonXbox = GameObject.Find ("XboxLBSelect");
 		UIEventListener.Get(m_ChapterBackButton).onClick += SwitchChapter;
 		
-		m_ChapterForwardButton = GameObject.Find ("ChapterForwardButton") as GameObject;
-		m_ChapterForwardButtonXbox = GameObject.Find ("XboxRBSelect") as GameObject;
+		m_ChapterForwardButton = GameObject.Find ("ChapterForwardButton");
+		m_ChapterForwardButtonXbox = GameObject.Find ("XboxRBSelect");
 		UIEventListener.Get(m_ChapterForwardButton).onClick += SwitchChapter;
 		// /LEVEL SELECT STUFF -------------
 		
 		// take care of boolean values for each checkbox here
 		// before any onclick is registered, so it is displayed properly
-		GameObject hideCursor = GameObject.Find("LockCursorCheckBox") as GameObject;
+		GameObject hideCursor = GameObject.Find("LockCursorCheckBox");
 		UIEventListener.Get(hideCursor).onClick += HideCursorClicked;
 		
-		GameObject holdMouse = GameObject.Find("HoldMouseCheckBox") as GameObject;
+		GameObject holdMouse = GameObject.Find("HoldMouseCheckBox");
 		UIEventListener.Get(holdMouse).onClick += HoldMouseClicked;
 		
-		GameObject invertVert = GameObject.Find("InvertVertCheckBox") as GameObject;
+		GameObject invertVert = GameObject.Find("InvertVertCheckBox");
 		UIEventListener.Get(invertVert).onClick += InvertVertClicked;
 		
-		GameObject invertHori = GameObject.Find("InvertHorCheckBox") as GameObject;
+		GameObject invertHori = GameObject.Find("InvertHorCheckBox");
 		UIEventListener.Get(invertHori).onClick += InvertHorClicked;
 		
-		GameObject toggleTips = GameObject.Find("EnableTipsCheckBox") as GameObject;
+		GameObject toggleTips = GameObject.Find("EnableTipsCheckBox");
 		UIEventListener.Get(toggleTips).onClick += ToggleTipBoxes;
 		
 		// OPTIONS STUFF -------------
-		m_AudioTabButton = GameObject.Find ("AudioTabButton") as GameObject;
-		m_VideoTabButton = GameObject.Find ("VideoTabButton") as GameObject;
-		m_ControlsTabButton = GameObject.Find ("ControlsTabButton") as GameObject;
+		m_AudioTabButton = GameObject.Find ("AudioTabButton");
+		m_VideoTabButton = GameObject.Find ("VideoTabButton");
+		m_ControlsTabButton = GameObject.Find ("ControlsTabButton");
 		UIEventListener.Get(m_AudioTabButton).onClick += ChangeOptionsTab;
 		UIEventListener.Get(m_VideoTabButton).onClick += ChangeOptionsTab;
 		UIEventListener.Get(m_ControlsTabButton).onClick += ChangeOptionsTab;
 		
-		m_AudioElements = GameObject.Find ("AudioElements") as GameObject;
-		m_VideoElements = GameObject.Find ("VideoElements") as GameObject;
-		m_ControlsElements = GameObject.Find ("ControlsElements") as GameObject;
+		m_AudioElements = GameObject.Find ("AudioElements");
+		m_VideoElements = GameObject.Find ("VideoElements");
+		m_ControlsElements = GameObject.Find ("ControlsElements");
 		// /OPTIONS STUFF -------------
 
         m_UIMainMenu = GameObject.Find("UIMainMenu");
@@ -1818,7 +1818,7 @@ public class MainMenuScript : MonoBehaviour {
 			// BIRD GROUPS
 			if(m_BirdFlocks.Count == 0)
 			{
-		        GameObject[] birdFlocks = GameObject.FindGameObjectsWithTag( "Bird" ) as GameObject[];
+		        GameObject[] birdFlocks = GameObject.FindGameObjectsWithTag( "Bird" );
 		        if (birdFlocks != null)
 		        {
 		            foreach(GameObject go in birdFlocks)
@@ -3232,7 +3232,7 @@ public class MainMenuScript : MonoBehaviour {
 		
 		if(m_bOnLevelSelectMenu)
 		{
-			GameObject tipCheckbox = GameObject.Find("EnableTipsCheckBox") as GameObject;
+			GameObject tipCheckbox = GameObject.Find("EnableTipsCheckBox");
 			
 			if(tipCheckbox != null)
 			{
@@ -3446,7 +3446,7 @@ public class MainMenuScript : MonoBehaviour {
 		// get all birds in the Menu scene.
 		if(m_bOnLevelSelectMenu && m_iCurrentSelectScreenPage == 2 && m_BirdFlocks.Count == 0)
 		{
-	        GameObject[] birdFlocks = GameObject.FindGameObjectsWithTag( "Bird" ) as GameObject[];
+	        GameObject[] birdFlocks = GameObject.FindGameObjectsWithTag( "Bird" );
 	        if (birdFlocks != null)
 	        {
 	            foreach(GameObject go in birdFlocks)
@@ -3476,7 +3476,7 @@ public class MainMenuScript : MonoBehaviour {
                         m_LevelSelectButtons[i].transform.FindChild("LockTexture").GetComponent<UITexture>().enabled = false;
                         m_LevelSelectButtons[i].transform.FindChild("LoadLevelButton").GetComponent<BoxCollider>().enabled = true;
 
-                        Transform levelButtonTransform = m_LevelSelectButtons[i].transform.FindChild("LoadLevelButton") as Transform;
+                        Transform levelButtonTransform = m_LevelSelectButtons[i].transform.FindChild("LoadLevelButton");
 
                         levelButtonTransform.FindChild("Texture").GetComponent<UITexture>().alpha = 1.0F;
 
